@@ -121,7 +121,7 @@ namespace WaveCopy
                         if (nowUnix > lastUnix)
                         {
                             // Get the folder to be copied.
-                            string foldertobecopied = subdir.Substring(subdir.LastIndexOf('\\'));
+                            string foldertobecopied = subdir.Substring(subdir.LastIndexOf(Path.DirectorySeparatorChar));
 
                             // Append the output directory to the folder to be copied.
                             foldertobecopied = outputDirectory + foldertobecopied;
@@ -152,7 +152,7 @@ namespace WaveCopy
                                 MaintainLogs.AddToLog(message, errorFile);
 
                                 // Get the file name only.
-                                string file = filename.Substring(filename.LastIndexOf('\\') + 1);
+                                string file = filename.Substring(filename.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                                 // Now get the path of the created folder relative to the input directory.
                                 string createdFolder = subdir.Substring(inputDirectory.Length + 1);
@@ -284,7 +284,7 @@ namespace WaveCopy
                     {
 
                         // Get the actual filename from the full path and store it in file.
-                        string file = filename.Substring(filename.LastIndexOf('\\') + 1);
+                        string file = filename.Substring(filename.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                         // Do a check to see if file even has an extension name.
                         if (file.Contains("."))
@@ -438,7 +438,7 @@ namespace WaveCopy
                         if (lastLastWriteTimeUnix > lastTimeUnix)
                         {
                             // Get the actual filename from the full path and store it in file.
-                            string file = filename.Substring(filename.LastIndexOf('\\') + 1);
+                            string file = filename.Substring(filename.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                             // Now that we have a filename, directory and output we can now call the File.Copy
                             // method to copy the file to the specified folder.
@@ -626,7 +626,7 @@ namespace WaveCopy
                             if(fileDetermination == 1)
                             {
                                 // Get the file name only.
-                                string filenameOnly = file.Substring(file.LastIndexOf('\\') + 1);
+                                string filenameOnly = file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                                 // Collect the actual file.
                                 int extloc = filenameOnly.LastIndexOf(".");
@@ -728,7 +728,7 @@ namespace WaveCopy
                                                     {
 
                                                         // The data in newTime is newers, time to copy the values.
-                                                        COMCopyMethod(file, file.Substring(file.LastIndexOf('\\') + 1), outputDirectory, newFilePath);
+                                                        COMCopyMethod(file, file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar) + 1), outputDirectory, newFilePath);
 
                                                         // Check to see if the updateTimeList is null at foundLocation.
                                                         if (updateTimeList[foundLocation] != null)
@@ -769,7 +769,7 @@ namespace WaveCopy
                                                 {
 
                                                     // The data in newTime is newers, time to copy the values.
-                                                    COMCopyMethod(file, file.Substring(file.LastIndexOf('\\') + 1), outputDirectory, newFilePath);
+                                                    COMCopyMethod(file, file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar) + 1), outputDirectory, newFilePath);
 
                                                     // Check to see if the updateTimeList is null at foundLocation.
                                                     if (updateTimeList[foundLocation] != null)
@@ -816,7 +816,7 @@ namespace WaveCopy
                                                 updateTimeList[incrementArray] = dateTime;
 
                                                 // Make the copy.
-                                                COMCopyMethod(file, file.Substring(file.LastIndexOf('\\') + 1), outputDirectory, newFilePath);
+                                                COMCopyMethod(file, file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar) + 1), outputDirectory, newFilePath);
 
                                                 // Increment incrementArray.
                                                 incrementArray++;
@@ -900,7 +900,7 @@ namespace WaveCopy
             string newFilePath = outputDirectory + "\\" + filename;
 
             // Get the CFG filename.
-            string CfgFilename = possibleCFG.Substring(possibleCFG.LastIndexOf("\\") + 1);
+            string CfgFilename = possibleCFG.Substring(possibleCFG.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
             // Create the CFG file path.
             string CfgFilePath = outputDirectory + "\\" + CfgFilename;
@@ -933,7 +933,7 @@ namespace WaveCopy
             if (INF.Length > 0)
             {
                 // Get the INF filename.
-                string InfFilename = INF.Substring(INF.LastIndexOf("\\") + 1);
+                string InfFilename = INF.Substring(INF.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                 // Create the INF file path.
                 string InfFilePath = outputDirectory + "\\" + InfFilename;
@@ -958,7 +958,7 @@ namespace WaveCopy
             if (HDR.Length > 0)
             {
                 // Get the HDR filename.
-                string HdrFilename = HDR.Substring(HDR.LastIndexOf("\\") + 1);
+                string HdrFilename = HDR.Substring(HDR.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                 // Create the HDR file path.
                 string HdrFilePath = outputDirectory + "\\" + HdrFilename;
