@@ -297,7 +297,7 @@ namespace WaveCopy
                             extensionName = extensionName.ToUpper();
 
                             // Check to see if the passed extension name matches the extesion name attached to the file.
-                            if (extensionName == extension)
+                            if (extensionName == extension.ToUpper())
                             {
                                 // Test the last write time of the file against the date stored in the ini file.
 
@@ -309,9 +309,8 @@ namespace WaveCopy
                                 // then the lastTime then the file has been modified since the execution of WaveCopy and
                                 // needs to be copied.
                                 Int64 lastLastWriteTimeUnix = GetUNIXTime(lastLastWriteTime);
-                                // The file's extension is upper-cased but the passed extension is
-                                // not, so the match only works when the caller passes it in upper
-                                // case, e.g. "TXT" from "*.TXT".
+                                // Both extensions are upper-cased before the match, so "*.txt"
+                                // and "*.TXT" select the same files.
                                 Int64 lastTimeUnix = GetUNIXTime(lastTime);
 
                                 // Compare the two values to see if the file has been recently modified.

@@ -70,7 +70,7 @@ public class WaveCopyTests
         box.Write("in/c.TXT");
         box.Write("in/b.DAT");
 
-        box.Run(box.At("in"), box.At("out"), "*.TXT");
+        box.Run(box.At("in"), box.At("out"), "*.txt");
 
         Assert.Equal(new[] { "a.txt", "c.TXT" }, box.Listing("out"));
     }
