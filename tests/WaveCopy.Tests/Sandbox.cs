@@ -41,10 +41,10 @@ public sealed class Sandbox : IDisposable
         start.Environment["LC_ALL"] = "C";
         using (Process process = Process.Start(start)!)
             Assert.True(process.WaitForExit(60000), "WaveCopy.exe did not end");
-        return WorkFile("ErrorLog.txt");
+        return File.ReadAllText(WorkPath("ErrorLog.txt"));
     }
 
-    public string WorkFile(string name) => File.ReadAllText(Path.Combine(WorkDir, name));
+    public string WorkPath(string name) => Path.Combine(WorkDir, name);
 
     /// <summary>The files below a folder of Root, as sorted relative paths with '/'.</summary>
     public string[] Listing(string relative) =>

@@ -26,7 +26,7 @@ public class WaveCopyTests
         box.Write("in/new.txt", Newer);
         box.Write("in/old.txt", Older);
         box.Write("in/sub/deep.txt", Newer);
-        string ini = Path.Combine(box.WorkDir, "WaveCopy.INI");
+        string ini = box.WorkPath("WaveCopy.INI");
         File.WriteAllText(ini, box.At("in") + ",01/01/2020 00:00:00\n/elsewhere,05/05/2019 00:00:00\n");
 
         box.Run(box.At("in"), box.At("out"), "*.*");
@@ -54,7 +54,7 @@ public class WaveCopyTests
         Directory.SetLastWriteTime(box.At("in/sub/nest"), Newer);
         Directory.SetLastWriteTime(box.At("in/sub"), Newer);
         Directory.SetLastWriteTime(box.At("in/old"), Older);
-        File.WriteAllText(Path.Combine(box.WorkDir, "WaveCopy.INI"), box.At("in") + ",01/01/2020 00:00:00\n");
+        File.WriteAllText(box.WorkPath("WaveCopy.INI"), box.At("in") + ",01/01/2020 00:00:00\n");
 
         box.Run(box.At("in"), box.At("out"), "*");
 
@@ -93,7 +93,7 @@ public class WaveCopyTests
             "240315,123045,-5t,StnA,Rel1,Co.CFG", "240315,123045,-5t,StnA,Rel1,Co.DAT", "240315,123045,-5t,StnA,Rel1,Co.HDR",
             "240316,0900002500,-5t,StnA,Rel1,Co.DAT", "240316,0900002500,-5t,StnA,Rel1,Co.cfg" },
             box.Listing("out"));
-        string stn = Path.Combine(box.WorkDir, "WaveCopy.STN");
+        string stn = box.WorkPath("WaveCopy.STN");
         Assert.Equal(new[] { "StnA,03/16/24 09:00:00.2500", "StnB,03/15/24 10:00:00" }, File.ReadAllLines(stn).Order());
 
         foreach (string name in new[] { "240314,080000,-5t,StnB,Rel2,Co.DAT", "240314,080000,-5t,StnB,Rel2,Co.CFG",
