@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections;
+using System.Globalization;
 using System.Linq;
 
 namespace WaveCopy
@@ -88,8 +89,8 @@ namespace WaveCopy
             // Do a check to see if the directory exists.
             if (Directory.Exists(inputDirectory))
             {
-                // AllDirectories walks the whole tree, so nested folders are judged on their own
-                // write time and are each visited once, parents and children alike.
+                // AllDirectories walks the whole tree, so nested folders are judged on their own and
+                // their files' write times and are each visited once, parents and children alike.
                 try
                 {
                     // Get all the subdirectories within the directory.
@@ -102,8 +103,10 @@ namespace WaveCopy
                         // Append the message to the file.
                         MaintainLogs.AddToLog(message, errorFile);
 
-                        // Get the LastWriteTime.
-                        DateTime lasttimesubdir = Directory.GetLastWriteTime(subdir);
+                        // Get the LastWriteTime. A file edited in place leaves its folder's time as it
+                        // was, so the newest of the folder and its files counts.
+                        DateTime lasttimesubdir = Directory.GetFiles(subdir).Select(File.GetLastWriteTime)
+                            .Append(Directory.GetLastWriteTime(subdir)).Max();
 
                         // Create the message.
                         message = "Last write time is: " + lasttimesubdir.ToString();
@@ -134,7 +137,7 @@ namespace WaveCopy
 
                             // Create the subdirectory.
                             Directory.CreateDirectory(Path.Combine(outputDirectory,
-                                subdir.Substring(inputDirectory.Length + 1)));
+                                subdir.Substring(inputDirectory.TrimEnd(Path.DirectorySeparatorChar).Length + 1)));
 
                             // Increment the returnType.
                             returnValue++;
@@ -155,7 +158,7 @@ namespace WaveCopy
                                 string file = filename.Substring(filename.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                                 // Now get the path of the created folder relative to the input directory.
-                                string createdFolder = subdir.Substring(inputDirectory.Length + 1);
+                                string createdFolder = subdir.Substring(inputDirectory.TrimEnd(Path.DirectorySeparatorChar).Length + 1);
 
                                 // Now that we have a filename, directory and output we can now call the File.Copy
                                 // method to copy the file to the specified folder.
@@ -544,7 +547,7 @@ namespace WaveCopy
                     // that determines comapring the protocol and sequence numbers to determine
                     // the most latest file to copy.
 
-                    // First get the directory that WaveCopy.exe is located in.
+                    // First get the working directory, which holds WaveCopy.INI and ErrorLog.txt too.
                     string currentDir = Directory.GetCurrentDirectory();
 
                     // Append the WaveCopy.STN to the directory.
@@ -614,7 +617,7 @@ namespace WaveCopy
                     {
 
                         // Test to see if the filename has '.' in the filename. The par. file does not.
-                        if (file.Contains('.'))
+                        if (file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar) + 1).Contains('.'))
                         {
 
                             // Determine the comname status.
@@ -663,7 +666,7 @@ namespace WaveCopy
                                         // the file system. GetDateTime returns "" for a malformed
                                         // date or time field, and parsing "" throws and ends the
                                         // run.
-                                        DateTime newTime = DateTime.Parse(dateTime);
+                                        DateTime newTime = DateTime.Parse(dateTime, CultureInfo.InvariantCulture);
 
                                         // Just to be sure they are the same we will convert the values from the GetLastWriteTime
                                         // and the lastTime into Unix time then compare the two. If the LastWriteTime is greater
@@ -717,7 +720,7 @@ namespace WaveCopy
                                                     string currentTime = timeList[foundLocation];
 
                                                     // Get the time out of timeArray.
-                                                    DateTime checkTime = DateTime.Parse(currentTime);
+                                                    DateTime checkTime = DateTime.Parse(currentTime, CultureInfo.InvariantCulture);
 
                                                     // Convert checkTime into it's UNIX equivilant number.
                                                     Int64 checkTimeUnix = GetUNIXTime(checkTime);
@@ -737,7 +740,7 @@ namespace WaveCopy
                                                             if (updateTimeList[foundLocation].Length > 0)
                                                             {
                                                                 // Get the time value.
-                                                                DateTime checkDateTimeValue = DateTime.Parse(updateTimeList[foundLocation]);
+                                                                DateTime checkDateTimeValue = DateTime.Parse(updateTimeList[foundLocation], CultureInfo.InvariantCulture);
 
                                                                 // Convert this value to UNIX time.
                                                                 Int64 checkUnixTime = GetUNIXTime(checkDateTimeValue);
@@ -778,7 +781,7 @@ namespace WaveCopy
                                                         if (updateTimeList[foundLocation].Length > 0)
                                                         {
                                                             // Get the time value.
-                                                            DateTime checkDateTimeValue = DateTime.Parse(updateTimeList[foundLocation]);
+                                                            DateTime checkDateTimeValue = DateTime.Parse(updateTimeList[foundLocation], CultureInfo.InvariantCulture);
 
                                                             // Convert this value to UNIX time.
                                                             Int64 checkUnixTime = GetUNIXTime(checkDateTimeValue);
@@ -986,12 +989,12 @@ namespace WaveCopy
         ////////////////////////////////////////////////////////////////////////////////////////
         private static int DetermineComname(string filename)
         {
-            // A filename with at least 5 ',' is treated as a DAT file and gives 1, anything
-            // else gives 0.
+            // A file name with at least 5 ',' is treated as a DAT file and gives 1, anything
+            // else gives 0. Commas in the folder path do not count.
             int returnValue = 0;
 
             // Get the count of how many ',' there are in the filename.
-            int count = filename.Count(x => x == ',');
+            int count = filename.Substring(filename.LastIndexOf(Path.DirectorySeparatorChar) + 1).Count(x => x == ',');
 
             // We will split the filename based on the Length.
             if (count >= 5)
@@ -1001,8 +1004,7 @@ namespace WaveCopy
             }
             else
             {
-                // The name counts as a DAT file only if the full path has at least 5 commas.
-                // Commas in folder names count too.
+                // The name counts as a DAT file only if it has at least 5 commas.
                 returnValue = 0;
             }
 
@@ -1021,7 +1023,7 @@ namespace WaveCopy
         {
         // Stays "" unless date is exactly 6 chars and time at least 6. The result is
         // month/day/year, e.g. "240315", "1230455" gives "03/15/24 12:30:45.5", which
-        // DateTime.Parse then reads in the current culture.
+        // DateTime.Parse then reads in the invariant culture, whatever the machine's culture.
         string returnValue = "";
 
         // Test to see if date is the right length.

@@ -89,14 +89,13 @@ namespace WaveCopy
                                 if (allEntries[place].Length > 1)
                                 {
 
-                                    // Split the entry with a comma.
-                                    string[] entries = allEntries[place].Split(',');
+                                    // Split the entry at its last comma, as the folder path may hold commas.
+                                    string[] entries = Regex.Split(allEntries[place], ",(?=[^,]*$)");
 
                                     // Add the values to the appropriate lists.
                                     inputDirectroyList.Add(entries[0]);
                                     // A line over one char with no comma throws here and is logged
-                                    // by the outer catch before any copying. A folder path that
-                                    // contains a comma is cut at that comma.
+                                    // by the outer catch before any copying.
                                     timeList.Add(entries[1]);
 
                                 } // End if(allEntries[place].Length > 1).

@@ -18,6 +18,9 @@ public sealed class Sandbox : IDisposable
 
     public Sandbox() => Directory.CreateDirectory(WorkDir);
 
+    /// <summary>The LC_ALL that Run gives WaveCopy.exe, and so its culture.</summary>
+    public string Culture { get; set; } = "C";
+
     public string At(string relative) => Path.Combine(Root, relative);
 
     /// <summary>Writes a file below Root, with the given last write time when one is given.</summary>
@@ -38,7 +41,7 @@ public sealed class Sandbox : IDisposable
         foreach (string arg in args)
             start.ArgumentList.Add(arg);
         start.Environment["MONO_IOMAP"] = "all";
-        start.Environment["LC_ALL"] = "C";
+        start.Environment["LC_ALL"] = Culture;
         using (Process process = Process.Start(start)!)
             Assert.True(process.WaitForExit(60000), "WaveCopy.exe did not end");
         return File.ReadAllText(WorkPath("ErrorLog.txt"));

@@ -23,22 +23,23 @@ public class WaveCopyTests
     public void AllFilesModeCopiesNewerTopLevelFilesAndAdvancesTheStoredTime()
     {
         using var box = new Sandbox();
-        box.Write("in/new.txt", Newer);
-        box.Write("in/old.txt", Older);
-        box.Write("in/sub/deep.txt", Newer);
+        // The folder's name holds a comma, the INI line's own separator.
+        box.Write("in,1/new.txt", Newer);
+        box.Write("in,1/old.txt", Older);
+        box.Write("in,1/sub/deep.txt", Newer);
         string ini = box.WorkPath("WaveCopy.INI");
-        File.WriteAllText(ini, box.At("in") + ",01/01/2020 00:00:00\n/elsewhere,05/05/2019 00:00:00\n");
+        File.WriteAllText(ini, box.At("in,1") + ",01/01/2020 00:00:00\n/elsewhere,05/05/2019 00:00:00\n");
 
-        box.Run(box.At("in"), box.At("out"), "*.*");
+        box.Run(box.At("in,1"), box.At("out"), "*.*");
 
         Assert.Equal(new[] { "new.txt" }, box.Listing("out"));
         string[] lines = File.ReadAllLines(ini);
         Assert.Contains("/elsewhere,05/05/2019 00:00:00", lines);
-        string stored = lines.Single(l => l.StartsWith(box.At("in") + ",")).Split(',')[1];
+        string stored = lines.Single(l => l.StartsWith(box.At("in,1") + ",")).Split(',')[2];
         Assert.True(DateTime.Parse(stored, CultureInfo.InvariantCulture) > Newer);
 
         // Nothing is newer now, so nothing is copied and the stored time stays.
-        box.Run(box.At("in"), box.At("again"), "*.*");
+        box.Run(box.At("in,1"), box.At("again"), "*.*");
         Assert.Empty(box.Listing("again"));
         Assert.Equal(lines, File.ReadAllLines(ini));
     }
@@ -50,16 +51,23 @@ public class WaveCopyTests
         box.Write("in/top.txt");
         box.Write("in/sub/a.txt");
         box.Write("in/sub/nest/b.txt");
-        box.Write("in/old/c.txt");
+        box.Write("in/old/c.txt", Older);
+        // A file edited in place leaves its folder's write time as it was.
+        box.Write("in/kept/d.txt");
         Directory.SetLastWriteTime(box.At("in/sub/nest"), Newer);
         Directory.SetLastWriteTime(box.At("in/sub"), Newer);
         Directory.SetLastWriteTime(box.At("in/old"), Older);
+        Directory.SetLastWriteTime(box.At("in/kept"), Older);
         File.WriteAllText(box.WorkPath("WaveCopy.INI"), box.At("in") + ",01/01/2020 00:00:00\n");
 
         box.Run(box.At("in"), box.At("out"), "*");
 
-        Assert.Equal(new[] { "sub/a.txt", "sub/nest/b.txt" }, box.Listing("out"));
+        Assert.Equal(new[] { "kept/d.txt", "sub/a.txt", "sub/nest/b.txt" }, box.Listing("out"));
         Assert.False(Directory.Exists(box.At("out/old")));
+
+        // An input folder typed with a trailing separator is a new source with the same relative paths.
+        box.Run(box.At("in") + "/", box.At("all"), "*");
+        Assert.Equal(new[] { "kept/d.txt", "old/c.txt", "sub/a.txt", "sub/nest/b.txt" }, box.Listing("all"));
     }
 
     [Fact]
@@ -79,14 +87,15 @@ public class WaveCopyTests
     public void ComModeCopiesNewerRecordingsPerStation()
     {
         using var box = new Sandbox();
+        // A folder name with a '.' beside a recording's file with none, such as its par file.
         foreach (string name in new[] {
             "240315,123045,-5t,StnA,Rel1,Co.DAT", "240315,123045,-5t,StnA,Rel1,Co.CFG", "240315,123045,-5t,StnA,Rel1,Co.HDR",
             "240316,0900002500,-5t,StnA,Rel1,Co.DAT", "240316,0900002500,-5t,StnA,Rel1,Co.cfg",
             "240315,100000,-5t,StnB,Rel2,Co.DAT", "240315,100000,-5t,StnB,Rel2,Co.CFG", "240315,100000,-5t,StnB,Rel2,Co.inf",
-            "240315,110000,-5t,StnC,Rel3,Co.DAT", "plain.DAT" })
-            box.Write("in/" + name);
+            "240315,110000,-5t,StnC,Rel3,Co.DAT", "plain.DAT", "240315,123045,-5t,StnA,Rel1,Co" })
+            box.Write("rec.1/" + name);
 
-        box.Run(box.At("in"), box.At("out"), "COM");
+        box.Run(box.At("rec.1"), box.At("out"), "COM");
 
         Assert.Equal(new[] {
             "240315,100000,-5t,StnB,Rel2,Co.CFG", "240315,100000,-5t,StnB,Rel2,Co.DAT", "240315,100000,-5t,StnB,Rel2,Co.inf",
@@ -98,9 +107,11 @@ public class WaveCopyTests
 
         foreach (string name in new[] { "240314,080000,-5t,StnB,Rel2,Co.DAT", "240314,080000,-5t,StnB,Rel2,Co.CFG",
             "240317,080000,-5t,StnA,Rel1,Co.DAT", "240317,080000,-5t,StnA,Rel1,Co.CFG" })
-            box.Write("in/" + name);
+            box.Write("rec.1/" + name);
 
-        box.Run(box.At("in"), box.At("again"), "COM");
+        // A day-first culture reads the names and WaveCopy.STN month first all the same.
+        box.Culture = "en_GB.UTF-8";
+        box.Run(box.At("rec.1"), box.At("again"), "COM");
 
         Assert.Equal(new[] { "240317,080000,-5t,StnA,Rel1,Co.CFG", "240317,080000,-5t,StnA,Rel1,Co.DAT" }, box.Listing("again"));
         Assert.Equal(new[] { "StnA,03/17/24 08:00:00", "StnB,03/15/24 10:00:00" }, File.ReadAllLines(stn).Order());
