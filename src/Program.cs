@@ -73,8 +73,8 @@ namespace WaveCopy
                         // Cycle through all the Entries in allEntries and convert them into the arraylist format for easy processing.
 
                         // Create two array lists.
-                        ArrayList inputDirectroyList = new ArrayList();
-                        // Kept in step with inputDirectroyList, the same index in both is one INI
+                        ArrayList inputDirectoryList = new ArrayList();
+                        // Kept in step with inputDirectoryList, the same index in both is one INI
                         // line.
                         ArrayList timeList = new ArrayList();
 
@@ -93,7 +93,7 @@ namespace WaveCopy
                                     string[] entries = Regex.Split(allEntries[place], ",(?=[^,]*$)");
 
                                     // Add the values to the appropriate lists.
-                                    inputDirectroyList.Add(entries[0]);
+                                    inputDirectoryList.Add(entries[0]);
                                     // A line over one char with no comma throws here and is logged
                                     // by the outer catch before any copying.
                                     timeList.Add(entries[1]);
@@ -108,11 +108,11 @@ namespace WaveCopy
                         int counter = 0;
                         // Entries are matched as exact, case-sensitive strings, so "C:\In" and
                         // "C:\in" are stored as separate sources.
-                        foreach(string offer in inputDirectroyList)
+                        foreach(string storedDirectory in inputDirectoryList)
                         {
 
                             // Test to see if the values match.
-                            if(offer == args[0])
+                            if(storedDirectory == args[0])
                             {
 
                                 // Set counter as the location.
@@ -121,12 +121,12 @@ namespace WaveCopy
                                 // This value exists.
                                 checkExists = 1;
 
-                            } // End if(offer == args[0]).
+                            } // End if(storedDirectory == args[0]).
 
                             // Increment the counter.
                             counter++;
 
-                        } // End foreach(string offer in inputDirectoryList).
+                        } // End foreach(string storedDirectory in inputDirectoryList).
 
 
                         // Reset the counter.
@@ -136,7 +136,7 @@ namespace WaveCopy
                         if (checkExists == 0)
                         {
                             // Add the values to both lists.
-                            inputDirectroyList.Add(args[0]);
+                            inputDirectoryList.Add(args[0]);
                             // The default time is in 1970, so a new source has every file copied
                             // on its first run.
                             timeList.Add("01/01/1970 01:00:00");
@@ -181,7 +181,7 @@ namespace WaveCopy
                             MaintainLogs.CreateLog(iniFileName);
 
                             // Do a check to see if anything was copied.
-                            foreach (string toBeAdded in inputDirectroyList)
+                            foreach (string toBeAdded in inputDirectoryList)
                             {
                                 // Update the timeList.
                                 if (toBeAdded == args[0])
@@ -209,7 +209,7 @@ namespace WaveCopy
                                 // Increment the counter.
                                 counter++;
 
-                            } // End foreach(string toBeAdded in inputDirectroyList).
+                            } // End foreach(string toBeAdded in inputDirectoryList).
 
                         }
                         else if (wildcardInput == "*")
@@ -226,7 +226,7 @@ namespace WaveCopy
                             MaintainLogs.CreateLog(iniFileName);
 
                             // Do a check to see if anything was copied.
-                            foreach (string toBeAdded in inputDirectroyList)
+                            foreach (string toBeAdded in inputDirectoryList)
                             {
                                 // Update the timeList.
                                 if (toBeAdded == args[0])
@@ -250,7 +250,7 @@ namespace WaveCopy
                                 // Increment the counter.
                                 counter++;
 
-                            } // End foreach(string toBeAdded in inputDirectroyList).
+                            } // End foreach(string toBeAdded in inputDirectoryList).
 
                         }
                         else if (wildcardInput == "COM")
@@ -285,7 +285,7 @@ namespace WaveCopy
                                 MaintainLogs.CreateLog(iniFileName);
 
                                 // Do a check to see if anything was copied.
-                                foreach (string toBeAdded in inputDirectroyList)
+                                foreach (string toBeAdded in inputDirectoryList)
                                 {
                                     // Update the timeList.
                                     if (toBeAdded == args[0])
@@ -311,7 +311,7 @@ namespace WaveCopy
                                     // Increment the counter.
                                     counter++;
 
-                                } // End foreach(string toBeAdded in inputDirectroyList).
+                                } // End foreach(string toBeAdded in inputDirectoryList).
 
                             }
                             else
