@@ -115,13 +115,13 @@ namespace WaveCopy
                         MaintainLogs.AddToLog(message, errorFile);
 
                         // Convert the lasttimesubdir into Unix time.
-                        Int64 nowUnix = GetUNIXTime(lasttimesubdir);
+                        Int64 lasttimesubdirUnix = GetUNIXTime(lasttimesubdir);
                         // Both sides are whole seconds since 1970 from GetUNIXTime, so changes
                         // within the same second as the last run are not seen as newer.
                         Int64 lastUnix = GetUNIXTime(lastTime);
 
                         // Compare the two values to see if the file has been recently modified.
-                        if (nowUnix > lastUnix)
+                        if (lasttimesubdirUnix > lastUnix)
                         {
                             // Get the folder to be copied.
                             string foldertobecopied = subdir.Substring(subdir.LastIndexOf(Path.DirectorySeparatorChar));
@@ -206,7 +206,7 @@ namespace WaveCopy
                             // Add a break to the log file.
                             MaintainLogs.AddToLog("", errorFile);
 
-                        } // End if (nowUnix > lastUnix).
+                        } // End if (lasttimesubdirUnix > lastUnix).
                         else 
                         {
                             // Create the message.
@@ -216,7 +216,7 @@ namespace WaveCopy
                             MaintainLogs.AddToLog(message, errorFile);
 
 
-                        } // End if (nowUnix > lastUnix) else.
+                        } // End if (lasttimesubdirUnix > lastUnix) else.
 
                         
                     } // End foreach subdirectory.
