@@ -858,11 +858,8 @@ namespace WaveCopy
 
                     } // End for(int control = 0; control < incrementArray; control++).
 
-                    // Get the function directory.
-                    string outputDir = Directory.GetCurrentDirectory() + "\\WaveCopy.STN";
-
-                    // Call the WriteAllLines method to write the contents of the newTimeArray to the inifile.
-                    File.WriteAllLines(outputDir, outputManager);
+                    // Call the WriteAllLines method to write the contents of outputManager to the STN file.
+                    File.WriteAllLines(STNFile, outputManager);
 
                 }   // End try.
                 catch (Exception e)
