@@ -103,9 +103,12 @@ namespace WaveCopy
                         // Append the message to the file.
                         MaintainLogs.AddToLog(message, errorFile);
 
+                        // Get an array of all the files within the subdirectory.
+                        string[] files = Directory.GetFiles(subdir);
+
                         // Get the LastWriteTime. A file edited in place leaves its folder's time as it
                         // was, so the newest of the folder and its files counts.
-                        DateTime lasttimesubdir = Directory.GetFiles(subdir).Select(File.GetLastWriteTime)
+                        DateTime lasttimesubdir = files.Select(File.GetLastWriteTime)
                             .Append(Directory.GetLastWriteTime(subdir)).Max();
 
                         // Create the message.
@@ -141,9 +144,6 @@ namespace WaveCopy
 
                             // Increment the returnType.
                             returnValue++;
-
-                            // Get an array of all the files within the subdirectory.
-                            string[] files = Directory.GetFiles(subdir);
 
                             // Cycle through all the files within the files array.
                             foreach (string filename in files)
